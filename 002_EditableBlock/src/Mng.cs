@@ -4,9 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using MainMenu;
-using GameState;
-using Insignia;
-using Sound;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -522,9 +519,9 @@ public class Mng : MonoBehaviour {
 
     public GameObject CreatePrefab(GameObject g_Parent, GameObject g_Prefab, E_RESOURCES E_L_SCENE, Vector3 Position , Quaternion Rotation, string s_PrefabName = "Prefab(Clone)")
     {
-        // The prefab path is built from the parent's name, not from g_Prefab, so the resource must
-        // be named like the parent object.
-        StringBuilder SbfPrefab = new StringBuilder(s_SceneTitle[(int)E_L_SCENE]).Append("/Prefabs/").Append(g_Parent.name);
+        // The prefab path is built from g_Prefab's name, so the resource must be named like the
+        // prefab object given.
+        StringBuilder SbfPrefab = new StringBuilder(s_SceneTitle[(int)E_L_SCENE]).Append("/Prefabs/").Append(g_Prefab.name);
 
         GameObject g_LoadedPrefab = Resources.Load(SbfPrefab.ToString()) as GameObject;
 

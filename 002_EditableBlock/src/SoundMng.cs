@@ -46,6 +46,14 @@ public class SoundMng : MonoBehaviour
         SFX_Enable = true;
     }
 
+    /// <summary>
+    /// Music starts on its own once the manager starts; nothing else calls PlayBGM first.
+    /// </summary>
+    private void Start()
+    {
+        PlayBGM();
+    }
+
     private bool isPausing;
 
     private float time;

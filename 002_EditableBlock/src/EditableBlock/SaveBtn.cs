@@ -4,7 +4,6 @@ using System.Xml;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using PuzzleGame2DLibrary.Misc;
-using Save;
 
 namespace EditableBlock
 {

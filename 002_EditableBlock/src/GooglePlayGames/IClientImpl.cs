@@ -1,10 +1,7 @@
 using System;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
-using GooglePlayGames.BasicApi.Video;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using GooglePlayGames.BasicApi.Nearby;
 using GooglePlayGames.Native.PInvoke;
 
 namespace GooglePlayGames

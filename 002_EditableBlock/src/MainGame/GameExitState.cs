@@ -55,7 +55,7 @@ namespace MainGame
 
 
             // 첫 난이도의 4단계 이하가 아니면 광고 출력.
-            if ((Mng.Instance.StageInfo.CurrentMenuLevel == StageMng.StageLevel.CLEAR_EASY) &&
+            if ((Mng.Instance.StageInfo.CurrentMenuLevel == MainMenu.MainMenuStateMng.MenuLevel.NOVICE) &&
                (Mng.Instance.StageInfo.CurrentStageLevelNum <= 4))
             {
 

@@ -1,0 +1,11 @@
+namespace MainGame
+{
+    public enum BlockType
+    {
+        normal,
+        obstacle,
+        after,
+        warp,
+        live
+    }
+}

@@ -1,0 +1,13 @@
+namespace MainGame
+{
+    public class NormalBlock : BlockBase
+    {
+        public override BlockType BlockType
+        {
+            get
+            {
+                return BlockType.normal;
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MainGame
+{
+    public class Obstacle : BlockBase
+    {
+        public override BlockType BlockType
+        {
+            get
+            {
+                return BlockType.obstacle;
+            }
+        }
+    }
+}
