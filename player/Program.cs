@@ -21,6 +21,7 @@ namespace Player
             string savePath = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "save");
             Directory.CreateDirectory(savePath);
             Scenes.Start(Path.GetFullPath(dataPath), Path.GetFullPath(savePath));
+            Host.Frame();
 
             string line;
             while ((line = Console.ReadLine()) != null)

@@ -4,9 +4,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Xml;
 using EditableBlock;
 using GameStateLibrary.StateMng;
 using GooglePlayGames;
@@ -38,6 +40,16 @@ namespace Player
                     + ", fProgress " + F(mng.fProgress) + ", stage " + mng.StageInfo.CurrentMenuLevel + " " + mng.StageInfo.CurrentStageLevelNum);
                 sb.AppendLine("Mng badges: earned [" + string.Join(", ", mng.AchievementProcessTable.Where(p => p.Value).Select(p => Badge(p.Key)))
                     + "], current " + Badge(mng.CurrentInsignia ?? "None") + ", new badge notice " + mng.NewInsigniaNotice);
+            }
+            foreach (string file in new[] { "currentProcess.xml", "insigniaProcess.xml" })
+            {
+                string path = Path.Combine(Application.persistentDataPath, file);
+                if (!File.Exists(path))
+                    continue;
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(DataSecurity.Decrypt(File.ReadAllText(path)));
+                sb.AppendLine("saved " + file + ": " + string.Join(" ", doc.DocumentElement.Attributes.Cast<XmlAttribute>()
+                    .Where(a => file == "currentProcess.xml" || a.Value != "False").Select(a => Badge(a.Name) + "=" + Badge(a.Value))));
             }
             sb.AppendLine("SoundMng: BGM " + SoundMng.BGM_Enable + ", SFX " + SoundMng.SFX_Enable);
             if (GoogleMng.Instance != null)

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Player;
 using UnityEngine;
 
@@ -39,6 +41,12 @@ namespace Tests
                 File.Copy(file, to);
             }
             return copy;
+        }
+
+        /// <summary>The audio sources playing now.</summary>
+        public static List<AudioSource> Playing()
+        {
+            return Host.SceneObjects().Select(go => go.GetComponent<AudioSource>()).Where(a => a != null && a.isPlaying).ToList();
         }
 
         public static void Run(params string[] lines)
