@@ -141,7 +141,7 @@ namespace Tests
 
             TestWorld.Run("click NewStageBtn", "click SavePopupBtn", "type abcdefghijklmnop", "click SaveBtn");
             Assert.True(mng.SavePopup.PopupTransform.gameObject.activeSelf);
-            Assert.True(((Animation)typeof(SaveBtn).GetField("warningTextAnim").GetValue(GameObject.Find("SaveBtn").GetComponent<SaveBtn>())).isPlaying);
+            Assert.True(GameObject.Find("SaveBtn").GetComponent<SaveBtn>().warningTextAnim.isPlaying);
             Assert.Equal(100L, AndroidFullRoadPlugin.Instance.Vibrations.Skip(vibrations).Single());
             Assert.False(Directory.Exists(folder) && Directory.GetFiles(folder).Any());
 
