@@ -13,11 +13,14 @@ namespace Player
 {
     public static class Program
     {
+        /// <summary>The default data folder: the checkout's 002_EditableBlock.</summary>
+        public static readonly string DataPath = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "002_EditableBlock"));
+
         static Toggle developerModeToggle;
 
         public static int Main(string[] args)
         {
-            string dataPath = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "002_EditableBlock");
+            string dataPath = args.Length > 0 ? args[0] : DataPath;
             string savePath = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "save");
             Directory.CreateDirectory(savePath);
             Scenes.Start(Path.GetFullPath(dataPath), Path.GetFullPath(savePath));

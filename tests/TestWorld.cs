@@ -10,7 +10,7 @@ namespace Tests
     /// <summary>Starts the player's world afresh, saves in a temporary folder.</summary>
     public static class TestWorld
     {
-        public static readonly string DataPath = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "002_EditableBlock"));
+        public static readonly string DataPath = Program.DataPath;
 
         public static string Start(string dataPath = null, string savePath = null, float trackSeconds = 90f)
         {

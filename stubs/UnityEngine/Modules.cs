@@ -122,7 +122,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { this.listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { this.listeners.Remove(call); }
         public void Invoke(T0 arg0) { this.listeners.ToList().ForEach(l => l(arg0)); }
     }
 }

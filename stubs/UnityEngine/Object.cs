@@ -119,11 +119,6 @@ namespace UnityEngine
             return this.GetComponents<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return this.components.FirstOrDefault(c => !c.isDestroyed && type.IsInstanceOfType(c));
-        }
-
         public T[] GetComponents<T>()
         {
             return this.components.Where(c => !c.isDestroyed).OfType<T>().ToArray();
@@ -196,21 +191,8 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool awoken, started, live;
-        bool m_Enabled = true;
 
-        public bool enabled
-        {
-            get { return this.m_Enabled; }
-            set
-            {
-                this.m_Enabled = value;
-                if (this.awoken && this.gameObject.activeInHierarchy && value != this.live)
-                {
-                    this.live = value;
-                    Host.Call(this, value ? "OnEnable" : "OnDisable");
-                }
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour

@@ -25,8 +25,6 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-
-        public override string ToString() { return "(" + this.x + ", " + this.y + ", " + this.z + ")"; }
     }
 
     public struct Quaternion
@@ -63,7 +61,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return 1f / 60f; } }
         public static float time { get { return (float)Host.time; } }
-        public static int frameCount { get { return Host.frame; } }
     }
 
     public enum KeyCode
@@ -71,8 +68,7 @@ namespace UnityEngine
         None = 0,
         Backspace = 8,
         Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     /// <summary>What the host set for the current frame.</summary>
