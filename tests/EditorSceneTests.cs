@@ -64,7 +64,7 @@ namespace Tests
             Assert.Equal(1f, mng.CoverImage.color.a, 2);
             TestWorld.Run("wait 0.5");
             Assert.NotSame(mng, EditorSceneStateMng.Instance);
-            Assert.Equal(2, Host.LoadedScene);
+            Assert.Equal((int)E_RESOURCES.E_1_MENUSCENE, Host.LoadedScene);
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using GameStateLibrary.State;
 namespace EditableBlock
 {
     /// <summary>
-    /// Closing state: fades the cover to black, hides the banner, then loads scene index 2.
+    /// Closing state: fades the cover to black, hides the banner, then loads the menu scene.
     /// </summary>
     public class EditorSceneExitState : State<EditorSceneStateMng>
     {
@@ -38,7 +38,7 @@ namespace EditableBlock
                 yield return null;
             }
             AdMobManager.Instance.HideBanner();
-            Mng.Instance.LoadLevel(2);
+            Mng.Instance.LoadLevel((int)E_RESOURCES.E_1_MENUSCENE);
         }
 
         public override void Execute()
