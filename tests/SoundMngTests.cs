@@ -58,7 +58,7 @@ namespace Tests
         [Fact]
         public void DarkTrackFadesInAndResetBringsAMainTrackBack()
         {
-            TestWorld.Start();
+            TestWorld.Start(trackSeconds: 3f);
             Host.Run(1f);
             AudioSource main = MainPlaying();
             SoundMng.Instance.InvokeDarkestBGM();
@@ -67,12 +67,15 @@ namespace Tests
             Assert.False(Track("DarkestBGM").isPlaying);
             Host.Run(0.6f);
             Assert.True(Track("DarkestBGM").isPlaying);
+            // The main chain stopped when the dark track took over: no main track follows its end.
+            Host.Run(3.5f);
+            Assert.Empty(TestWorld.Playing());
 
             SoundMng.Instance.ResetDarkestBGM();
             Host.Run(1.6f);
             Assert.Equal(0f, Track("DarkestBGM").volume);
             Host.Run(0.6f);
-            Assert.Contains(TestWorld.Playing(), a => a.name.StartsWith("MainBGM") && a.volume == 1f && a.time < 0.5f);
+            Assert.True(MainPlaying().volume == 1f && MainPlaying().time < 0.5f);
         }
 
         [Fact]

@@ -81,8 +81,8 @@ public class SoundMng : MonoBehaviour
 
     public void InvokeDarkestBGM()
     {
+        StopAllCoroutines();
         StartCoroutine(TurnOffMainBGMandStartDarkest());
-        StopCoroutine(ChangeBGM());
     }
 
     public void ResetDarkestBGM()

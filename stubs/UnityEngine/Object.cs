@@ -206,10 +206,9 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Stops the coroutine running this very enumerator; a fresh one stops nothing.</summary>
-        public void StopCoroutine(IEnumerator routine)
+        public void StopAllCoroutines()
         {
-            Host.coroutines.ForEach(c => { if (c.owner == this && c.root == routine) c.done = true; });
+            Host.coroutines.ForEach(c => { if (c.owner == this) c.done = true; });
         }
 
         public void Invoke(string methodName, float time)
