@@ -199,7 +199,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Coroutine c = new Coroutine { owner = this, root = routine };
+            Coroutine c = new Coroutine { owner = this };
             c.stack.Push(routine);
             Host.coroutines.Add(c);
             Host.Resume(c);
@@ -208,7 +208,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            Host.coroutines.ForEach(c => { if (c.owner == this) c.done = true; });
+            Host.StopCoroutines(this);
         }
 
         public void Invoke(string methodName, float time)
