@@ -104,7 +104,7 @@ namespace Tests
             string save = TestWorld.Start();
             Mng mng = Mng.Instance;
             TestWorld.Run("call Mng.SaveCurrentAchievement " + BlockThrower);
-            Assert.True(mng.NewInsigniaNotice);
+            Assert.True(mng.NewInsigniaNotice && mng.AchievementProcessTable[BlockThrower]);
             mng.SetInsigniaNotice(false);
             mng.SaveCurrentAchievement(BlockThrower);
             Assert.False(mng.NewInsigniaNotice);

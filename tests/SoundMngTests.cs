@@ -76,6 +76,10 @@ namespace Tests
             Assert.Equal(0f, Track("DarkestBGM").volume);
             Host.Run(0.6f);
             Assert.True(MainPlaying().volume == 1f && MainPlaying().time < 0.5f);
+            // A second dark track after the reset is heard again, not left at the reset's volume 0.
+            SoundMng.Instance.InvokeDarkestBGM();
+            Host.Run(2f);
+            Assert.Equal(1f, Track("DarkestBGM").volume);
         }
 
         [Fact]

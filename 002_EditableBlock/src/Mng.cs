@@ -10,8 +10,8 @@ using UnityEngine.SceneManagement;
 
 public class Mng : MonoBehaviour {
     private string[] s_SceneTitle = { "0_LoadingScene", "1_MenuScene", "2_EditorScene", "3_GameScene" };
-    private readonly string processPath = Application.persistentDataPath + "/currentProcess.xml";
-    private readonly string insigniaProcessPath = Application.persistentDataPath + "/insigniaProcess.xml";
+    private string processPath { get { return Application.persistentDataPath + "/currentProcess.xml"; } }
+    private string insigniaProcessPath { get { return Application.persistentDataPath + "/insigniaProcess.xml"; } }
 
     public static bool IsDeveloperMode { get; private set; }
 
@@ -429,6 +429,7 @@ public class Mng : MonoBehaviour {
             return;
 
         processList.SetAttribute(id, "True");
+        AchievementProcessTable[id] = true;
         // Earning a badge also raises the new-badge notice, in memory and on disk, until
         // SetInsigniaNotice clears it.
         processList.SetAttribute("NewInsignia", "True");

@@ -65,6 +65,7 @@ public class SoundMng : MonoBehaviour
         int index = UnityEngine.Random.Range(0, BGM_List.Count);
         BGM = Mng.Instance.IsGameDarkest ? DarkestBGM : BGM_List[index];
         BGM.time = 0;
+        time = 0;
         BGM.volume = 1f;
         // While music is off, the chosen track waits here instead of starting.
         yield return new WaitUntil(()=> BGM_Enable);
@@ -103,6 +104,8 @@ public class SoundMng : MonoBehaviour
         }
         BGM.volume = 0;
         BGM = DarkestBGM;
+        time = 0;
+        BGM.volume = 1f;
         if (BGM_Enable)
         {
             BGM.Play();
@@ -150,7 +153,8 @@ public class SoundMng : MonoBehaviour
     private IEnumerator InterpolateVolumeTo_1()
     {
         isPausing = false;
-        // Resumes from the position saved by InterpolateVolumeTo_0.
+        // Resumes from the position saved by InterpolateVolumeTo_0, or from the start of a track
+        // chosen since.
         BGM.time = time;
         if(!BGM.isPlaying)
         BGM.Play();

@@ -101,7 +101,16 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type, true);
+            Component c;
+            Application.constructing = true;
+            try
+            {
+                c = (Component)Activator.CreateInstance(type, true);
+            }
+            finally
+            {
+                Application.constructing = false;
+            }
             c.gameObject = this;
             this.components.Add(c);
             if (Host.building == 0)

@@ -118,7 +118,20 @@ namespace UnityEngine
     public static class Application
     {
         public static string dataPath { get; internal set; }
-        public static string persistentDataPath { get; internal set; }
+        internal static bool constructing;
+        static string persistentPath;
+
+        /// <summary>As in the engine, a component's constructor or field initialiser may not read it.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (constructing)
+                    throw new InvalidOperationException("get_persistentDataPath is not allowed to be called from a MonoBehaviour constructor (or instance field initializer)");
+                return persistentPath;
+            }
+            internal set { persistentPath = value; }
+        }
         public static int targetFrameRate { get; set; }
     }
 

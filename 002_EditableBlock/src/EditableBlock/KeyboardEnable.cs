@@ -47,7 +47,7 @@ namespace EditableBlock
             {
                 // Opens the system keyboard only if one is not already showing.
                 if (!this.keyboard.active)
-                TouchScreenKeyboard.Open(string.Empty);
+                this.keyboard = TouchScreenKeyboard.Open(string.Empty);
                 StartCoroutine(this.invokeTouchScreenKeyboard());
             }
         }
