@@ -92,27 +92,28 @@ namespace UnityEngine
         Default
     }
 
-    /// <summary>The device's one on-screen keyboard; every object reads that keyboard.</summary>
+    /// <summary>An on-screen keyboard. Only one that Open returned is shown and typed into.</summary>
     public class TouchScreenKeyboard
     {
-        internal static bool s_Active, s_Done;
-        internal static string s_Text = string.Empty;
+        internal static TouchScreenKeyboard s_Shown;
+        internal bool m_Active, m_Done;
+        internal string m_Text;
 
         public TouchScreenKeyboard(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder)
         {
+            m_Text = text;
         }
 
         public static TouchScreenKeyboard Open(string text)
         {
-            s_Active = true;
-            s_Done = false;
-            s_Text = text;
-            return new TouchScreenKeyboard(text, TouchScreenKeyboardType.Default, true, false, false, false, string.Empty);
+            s_Shown = new TouchScreenKeyboard(text, TouchScreenKeyboardType.Default, true, false, false, false, string.Empty);
+            s_Shown.m_Active = true;
+            return s_Shown;
         }
 
-        public bool active { get { return s_Active; } set { s_Active = value; } }
-        public bool done { get { return s_Done; } }
-        public string text { get { return s_Text; } set { s_Text = value; } }
+        public bool active { get { return m_Active; } set { m_Active = value; } }
+        public bool done { get { return m_Done; } }
+        public string text { get { return m_Text; } set { m_Text = value; } }
     }
 
     public static class Application
