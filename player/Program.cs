@@ -13,8 +13,8 @@ namespace Player
 {
     public static class Program
     {
-        /// <summary>The default data folder: the checkout's 002_EditableBlock.</summary>
-        public static readonly string DataPath = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "002_EditableBlock"));
+        /// <summary>The default data folder: the checkout's EditableBlock.</summary>
+        public static readonly string DataPath = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "EditableBlock"));
 
         static Toggle developerModeToggle;
 
