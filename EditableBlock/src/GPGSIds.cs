@@ -3,7 +3,7 @@
 public static class GPGSIds
 {
     /// <summary>
-    /// These values also appear as literals in GoogleMng.InsigniaIdTable and InsgniaIdList. If any
+    /// These values also appear as literals in GoogleMng.InsigniaIdTable and InsigniaIdList. If any
     /// value changes, update both of those too.
     /// </summary>
     public const string achievement_the_hardcore_roader = "CgkI8a6Sn6wCEAIQDw";

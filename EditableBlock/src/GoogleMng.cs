@@ -17,7 +17,7 @@ public sealed class GoogleMng : MonoBehaviour
     /// Holds the same IDs, in the same order, as the values of InsigniaIdTable. Keep both in step
     /// with the matching GPGSIds constants, because these are copied literals.
     /// </summary>
-    public readonly List<string> InsgniaIdList = new List<string>()
+    public readonly List<string> InsigniaIdList = new List<string>()
     {
         "CgkI8a6Sn6wCEAIQAw",
         "CgkI8a6Sn6wCEAIQBA",

@@ -145,9 +145,9 @@ public class Mng : MonoBehaviour {
         Application.targetFrameRate = 60;
         IgaworksUnityAOS.IgaworksUnityPluginAOS.InitPlugin();
         AchievementProcessTable = new Dictionary<string, bool>();
-        // Dictionary.Add throws on a repeated key, so every id in InsgniaIdList must be unique.
+        // Dictionary.Add throws on a repeated key, so every id in InsigniaIdList must be unique.
         // Every badge starts unearned until the saved file is read.
-        GoogleMng.Instance.InsgniaIdList.ForEach(name => {
+        GoogleMng.Instance.InsigniaIdList.ForEach(name => {
             AchievementProcessTable.Add(name, false);
         });
 
@@ -193,7 +193,7 @@ public class Mng : MonoBehaviour {
             System.Xml.XmlDocument xmlDoc2 = new System.Xml.XmlDocument();
             xmlDoc2.AppendChild(xmlDoc2.CreateXmlDeclaration("1.0", "utf-8", null));
             XmlElement currentAchievementProcess = xmlDoc2.CreateElement("Achievement");
-            GoogleMng.Instance.InsgniaIdList.ForEach(name => {
+            GoogleMng.Instance.InsigniaIdList.ForEach(name => {
                 currentAchievementProcess.SetAttribute(name, "False");
             });
             // "None" marks that no badge is selected yet.
@@ -406,7 +406,7 @@ public class Mng : MonoBehaviour {
             var value = bool.Parse(item.Value);
             var key = item.Name;
 
-            // The indexer, not Add, so attributes in the file that are not in InsgniaIdList are
+            // The indexer, not Add, so attributes in the file that are not in InsigniaIdList are
             // still added to the table.
             AchievementProcessTable[key] = value;
         }

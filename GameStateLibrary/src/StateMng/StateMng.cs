@@ -32,7 +32,7 @@ namespace GameStateLibrary.StateMng
 
         internal Dictionary<System.Enum, State.State> stateDictionary = new Dictionary<System.Enum, State.State>();
 
-        internal SubStatesExecute SubStatesExectueMethod = null;
+        internal SubStatesExecute SubStatesExecuteMethod = null;
         internal StateExecute ExecuteMethod = null;
 
         public System.Enum GetCurrentState { get { return currentState.GetState; } }
@@ -71,8 +71,8 @@ namespace GameStateLibrary.StateMng
                 ExecuteMethod();
 
             // SubStates Execute
-            if (SubStatesExectueMethod != null)
-                SubStatesExectueMethod();
+            if (SubStatesExecuteMethod != null)
+                SubStatesExecuteMethod();
         }
 
         public void ChangeState(System.Enum E_STATE, params object[] o_Params)
@@ -124,7 +124,7 @@ namespace GameStateLibrary.StateMng
                 subStateList.Add(stateDictionary[E_STATE]);
                 stateDictionary[E_STATE].Enter(o_Params);
 
-                SubStatesExectueMethod += stateDictionary[E_STATE].Execute;
+                SubStatesExecuteMethod += stateDictionary[E_STATE].Execute;
             }
         }
 
@@ -140,7 +140,7 @@ namespace GameStateLibrary.StateMng
                 {
                     state.Exit();
 
-                    SubStatesExectueMethod -= state.Execute;
+                    SubStatesExecuteMethod -= state.Execute;
                 }
             });
 
@@ -155,7 +155,7 @@ namespace GameStateLibrary.StateMng
             {
                 state.Exit();
 
-                SubStatesExectueMethod -= state.Execute;
+                SubStatesExecuteMethod -= state.Execute;
             });
 
             subStateList.RemoveAll(state => state);
