@@ -2,10 +2,6 @@
 
 public static class GPGSIds
 {
-    /// <summary>
-    /// These values also appear as literals in GoogleMng.InsigniaIdTable and InsigniaIdList. If any
-    /// value changes, update both of those too.
-    /// </summary>
     public const string achievement_the_hardcore_roader = "CgkI8a6Sn6wCEAIQDw";
     /// <summary>
     /// Reported directly by GoogleMng.IDIOT; this ID has no entry in InsigniaIdTable.

@@ -14,51 +14,49 @@ using MainMenu;
 public sealed class GoogleMng : MonoBehaviour
 {
     /// <summary>
-    /// Holds the same IDs, in the same order, as the values of InsigniaIdTable. Keep both in step
-    /// with the matching GPGSIds constants, because these are copied literals.
+    /// Holds the same IDs, in the same order, as the values of InsigniaIdTable.
     /// </summary>
     public readonly List<string> InsigniaIdList = new List<string>()
     {
-        "CgkI8a6Sn6wCEAIQAw",
-        "CgkI8a6Sn6wCEAIQBA",
-        "CgkI8a6Sn6wCEAIQBQ",
-        "CgkI8a6Sn6wCEAIQBg",
-        "CgkI8a6Sn6wCEAIQBw",
-        "CgkI8a6Sn6wCEAIQCA",
-        "CgkI8a6Sn6wCEAIQCQ",
-        "CgkI8a6Sn6wCEAIQCg",
-        "CgkI8a6Sn6wCEAIQCw",
-        "CgkI8a6Sn6wCEAIQDA",
-        "CgkI8a6Sn6wCEAIQDQ",
-        "CgkI8a6Sn6wCEAIQDg",
-        "CgkI8a6Sn6wCEAIQDw",
-        "CgkI8a6Sn6wCEAIQEA",
-        "CgkI8a6Sn6wCEAIQEQ",
-        "CgkI8a6Sn6wCEAIQEg"
+        GPGSIds.achievement_block_thrower,
+        GPGSIds.achievement_block_identifier,
+        GPGSIds.achievement_the_roader,
+        GPGSIds.achievement_full_roader,
+        GPGSIds.achievement_road_ranger,
+        GPGSIds.achievement_road_finder,
+        GPGSIds.achievement_block_expert,
+        GPGSIds.achievement_block_conqueror,
+        GPGSIds.achievement_block_penetrater,
+        GPGSIds.achievement_block_master,
+        GPGSIds.achievement_road_master,
+        GPGSIds.achievement_the_darkest_roader,
+        GPGSIds.achievement_the_hardcore_roader,
+        GPGSIds.achievement_the_road_afflicter,
+        GPGSIds.achievement_the_deep_dark_roader,
+        GPGSIds.achievement_the_road_creator
     };
 
     /// <summary>
-    /// Display name to achievement ID. Each value equals the GPGSIds constant of the same name, so
-    /// a regenerated GPGSIds needs this table updated by hand.
+    /// Display name to achievement ID.
     /// </summary>
     public readonly Dictionary<string, string> InsigniaIdTable = new Dictionary<string, string>()
     {
-        {"Block Thrower", "CgkI8a6Sn6wCEAIQAw"},
-        {"Block Identifier", "CgkI8a6Sn6wCEAIQBA"},
-        {"The Roader", "CgkI8a6Sn6wCEAIQBQ"},
-        {"Full Roader", "CgkI8a6Sn6wCEAIQBg"},
-        {"Road Ranger", "CgkI8a6Sn6wCEAIQBw"},
-        {"Road Finder", "CgkI8a6Sn6wCEAIQCA"},
-        {"Block Expert", "CgkI8a6Sn6wCEAIQCQ"},
-        {"Block Conqueror", "CgkI8a6Sn6wCEAIQCg"},
-        {"Block Penetrater", "CgkI8a6Sn6wCEAIQCw"},
-        {"Block Master", "CgkI8a6Sn6wCEAIQDA"},
-        {"Road Master", "CgkI8a6Sn6wCEAIQDQ"},
-        {"The Darkest Roader", "CgkI8a6Sn6wCEAIQDg"},
-        {"The Hardcore Roader", "CgkI8a6Sn6wCEAIQDw"},
-        {"The Road Afflicter", "CgkI8a6Sn6wCEAIQEA"},
-        {"The Deep Dark Roader", "CgkI8a6Sn6wCEAIQEQ"},
-        {"The Road Creator", "CgkI8a6Sn6wCEAIQEg"}
+        {"Block Thrower", GPGSIds.achievement_block_thrower},
+        {"Block Identifier", GPGSIds.achievement_block_identifier},
+        {"The Roader", GPGSIds.achievement_the_roader},
+        {"Full Roader", GPGSIds.achievement_full_roader},
+        {"Road Ranger", GPGSIds.achievement_road_ranger},
+        {"Road Finder", GPGSIds.achievement_road_finder},
+        {"Block Expert", GPGSIds.achievement_block_expert},
+        {"Block Conqueror", GPGSIds.achievement_block_conqueror},
+        {"Block Penetrater", GPGSIds.achievement_block_penetrater},
+        {"Block Master", GPGSIds.achievement_block_master},
+        {"Road Master", GPGSIds.achievement_road_master},
+        {"The Darkest Roader", GPGSIds.achievement_the_darkest_roader},
+        {"The Hardcore Roader", GPGSIds.achievement_the_hardcore_roader},
+        {"The Road Afflicter", GPGSIds.achievement_the_road_afflicter},
+        {"The Deep Dark Roader", GPGSIds.achievement_the_deep_dark_roader},
+        {"The Road Creator", GPGSIds.achievement_the_road_creator}
     };
 
     static GoogleMng instance;
