@@ -403,12 +403,9 @@ public class Mng : MonoBehaviour {
             if (item.Name == "CurrentInsignia" || item.Name == "NewInsignia")
                 continue;
 
-            var value = bool.Parse(item.Value);
-            var key = item.Name;
-
             // The indexer, not Add, so attributes in the file that are not in InsigniaIdList are
             // still added to the table.
-            AchievementProcessTable[key] = value;
+            AchievementProcessTable[item.Name] = bool.Parse(item.Value);
         }
     }
 
@@ -587,7 +584,6 @@ public class Mng : MonoBehaviour {
 
     public void LoadLevel(int scene)
     {
-        IEnumerator IE_Coroutine = SceneLoading(scene);
-        StartCoroutine(IE_Coroutine);
+        StartCoroutine(SceneLoading(scene));
     }
 }

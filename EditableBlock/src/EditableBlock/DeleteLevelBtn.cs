@@ -2,7 +2,6 @@ using System.IO;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using GameStateLibrary.StateMng;
 
 namespace EditableBlock
 {
@@ -24,7 +23,7 @@ namespace EditableBlock
             {
                 // Developer mode deletes straight from the project's Resources folder, so the path
                 // must match where SaveBtn writes in that mode.
-                StringBuilder filePath = new StringBuilder(Application.dataPath).Append("/Resources/").Append("1_MenuScene/Prefabs/level/").Append(SingletonStateMng<EditorSceneStateMng>.Instance.Difficulty.ToString()).Append("/").Append(this.levelBtn.LevelXml);
+                StringBuilder filePath = new StringBuilder(Application.dataPath).Append("/Resources/").Append("1_MenuScene/Prefabs/level/").Append(EditorSceneStateMng.Instance.Difficulty.ToString()).Append("/").Append(this.levelBtn.LevelXml);
                 FileInfo file = new FileInfo(filePath.ToString());
                 try
                 {
@@ -39,7 +38,7 @@ namespace EditableBlock
             }
             else
             {
-                AndroidFileMng.Instance.DeleteLevelInFile(SingletonStateMng<EditorSceneStateMng>.Instance.Difficulty.ToString(), this.levelBtn.LevelXml);
+                AndroidFileMng.Instance.DeleteLevelInFile(EditorSceneStateMng.Instance.Difficulty.ToString(), this.levelBtn.LevelXml);
             }
 
             // Runs after either delete path, so the list changes even if the file did not.

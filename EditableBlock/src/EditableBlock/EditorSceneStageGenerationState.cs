@@ -94,8 +94,7 @@ namespace EditableBlock
             {
                 for (int j = 0; j < h; j++)
                 {
-                    BlockIdentifier pbi = BlockIdArr[i, j];
-                    Destroy(pbi.gameObject);
+                    Destroy(BlockIdArr[i, j].gameObject);
                 }
             }
 

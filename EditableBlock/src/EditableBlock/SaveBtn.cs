@@ -35,8 +35,7 @@ namespace EditableBlock
         private void save()
         {
             XmlDocument doc = new XmlDocument();
-            XmlDeclaration xmldecl = doc.CreateXmlDeclaration("1.0", "utf-8", null);
-            doc.AppendChild(xmldecl);
+            doc.AppendChild(doc.CreateXmlDeclaration("1.0", "utf-8", null));
             XmlElement stageInfo = doc.CreateElement("StageInfo");
             doc.AppendChild(stageInfo);
             stageInfo.SetAttribute("level", this.editorSceneStateMng.Difficulty.ToString());

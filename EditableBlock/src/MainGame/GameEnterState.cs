@@ -231,7 +231,7 @@ namespace MainGame
                                 try
                                 {
                                     WarpBlock _matchedBlock = (WarpBlock)matchedBlock;
-                                    return (currentWarpBlock.WarpIndex == _matchedBlock.WarpIndex) ? true : false;
+                                    return currentWarpBlock.WarpIndex == _matchedBlock.WarpIndex;
                                 }
                                 catch (InvalidCastException)
                                 {
