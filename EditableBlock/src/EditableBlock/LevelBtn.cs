@@ -40,10 +40,10 @@ namespace EditableBlock
             this.LevelXml = levelName.ToString();
 
             this.isReadyToLoad = false;
-            btnClickedEvent += this.SendMessage;
+            btnClickedEvent += this.Deselect;
         }
 
-        private void SendMessage(object sender, EventArgs e)
+        private void Deselect(object sender, EventArgs e)
         {
             // The clicked button raises the event as well, so it must skip its own reset.
             if (sender.Equals(this))
@@ -86,7 +86,7 @@ namespace EditableBlock
         {
             // Unsubscribing matters because the event is static and would otherwise reach
             // destroyed buttons.
-            btnClickedEvent -= this.SendMessage;
+            btnClickedEvent -= this.Deselect;
         }
     }
 }
